@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using System.IO;
+
+public class SetScene : MonoBehaviour
+{
+    public GameObject UK;
+    public GameObject Russian;
+    public GameObject Final;
+
+
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            SceneManager.LoadScene("Start");
+        }
+    }
+    private void Awake()
+    {
+        Time.timeScale = 1;
+        string Allcount1 = File.ReadAllText(Application.dataPath + "\\PlayerData\\levelDataUK.txt");
+        string Allcount2 = File.ReadAllText(Application.dataPath + "\\PlayerData\\levelDataRussian.txt");
+        for (int i = 0; i < UK.transform.childCount; i++)
+        {
+            Debug.Log(UK.transform.GetChild(i).name[UK.transform.GetChild(i).name.Length - 1]);
+            Debug.Log(int.Parse(Allcount1));
+            Debug.Log(UK.transform.GetChild(i).gameObject);
+            if (int.Parse(UK.transform.GetChild(i).name[UK.transform.GetChild(i).name.Length - 1].ToString()) <=
+                int.Parse(Allcount1))
+            {
+                UK.transform.GetChild(i).gameObject.SetActive(true);
+            }
+        }
+
+        for (int i = 0; i < Russian.transform.childCount; i++)
+        {
+            if (int.Parse(Russian.transform.GetChild(i).name[Russian.transform.GetChild(i).name.Length - 1].ToString()) <=
+                int.Parse(Allcount2))
+            {
+                Russian.transform.GetChild(i).gameObject.SetActive(true);
+            }
+        }
+
+        if (int.Parse(Allcount1) > 5 && int.Parse(Allcount2) > 5)
+        {
+            Final.SetActive(true);
+        }
+    }
+
+
+    public void Load_Scene_Russian()
+    {
+        string temp = EventSystem.current.currentSelectedGameObject.name;
+        SceneManager.LoadScene($"Russian - Level{temp[temp.Length-1]}");
+    }
+    public void Load_Scene_UK()
+    {
+        string temp = EventSystem.current.currentSelectedGameObject.name;
+        SceneManager.LoadScene($"UK - Level{temp[temp.Length-1]}");
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Solider5 : Stormtrooper
+{
+    // Start is called before the first frame update
+    private void Start()
+    {
+        Car = true;
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+        
+    }
+
+
+}

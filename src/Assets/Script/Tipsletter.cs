@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class Tipsletter : MonoBehaviour
+{
+    
+    public GameObject letter;
+    public float WaitTime;
+    public float timer;
+
+    public bool Trigger;
+    public string pathText;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        Trigger = false;
+    }
+    private void Update()
+    {
+        if (pathText == "")
+            return;
+        if (!Trigger)
+        {
+            timer += Time.deltaTime;
+            if (timer >= WaitTime)
+            {
+                
+                Letter temp= letter.GetComponent<Letter>();
+                temp.setup();
+                temp.LoadTextFromFile(Application.dataPath+"/"+pathText);
+                if (temp.button1func)
+                {
+                    Trigger = true;
+                }
+                else if (temp.button2func)
+                {
+                    Trigger = true;
+                }
+            }
+        }
+    }
+}
