@@ -17,15 +17,15 @@ public class CheckWin : MonoBehaviour
         levelnow = curscene.name[curscene.name.Length - 1].ToString();
         
         if (curscene.name[0] == 'R') {
-            levelData =Application.dataPath+ "\\PlayerData\\levelDataRussian.txt";
+            levelData =Application.dataPath+ "/PlayerData/levelDataRussian.txt";
             
         }else if (curscene.name[0] == 'U') {
             
            
-            levelData = Application.dataPath+ "\\PlayerData\\levelDataUK.txt";
+            levelData = Application.dataPath+ "/PlayerData/levelDataUK.txt";
         }
         
-        playerData = File.ReadAllText(Application.dataPath+ "\\PlayerData\\Data.txt");
+        playerData = File.ReadAllText(Application.dataPath+ "/PlayerData/Data.txt");
         colliders = new Collider2D[1];
     }
 
@@ -41,7 +41,7 @@ public class CheckWin : MonoBehaviour
             if (int.Parse(levelnow) == 2)
             {
                 if (playerData.Length <= 2) {
-                    File.WriteAllText(Application.dataPath + "\\PlayerData\\Data.txt",playerData +'2'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'2'.ToString());
 
                 }
                 
@@ -49,17 +49,17 @@ public class CheckWin : MonoBehaviour
             else if (int.Parse(levelnow) == 3)
             {
                 if (playerData.Length <= 3) {
-                    File.WriteAllText(Application.dataPath + "\\PlayerData\\Data.txt",playerData +'3'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'3'.ToString());
                 }
                 else if (playerData.Length <= 4)
                 {
-                    File.WriteAllText(Application.dataPath + "\\PlayerData\\Data.txt",playerData +'4'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'4'.ToString());
                 }
             }
             else if (int.Parse(levelnow) == 4)
             {
                 if (playerData.Length <= 5) {
-                    File.WriteAllText(Application.dataPath + "\\PlayerData\\Data.txt",playerData +'5'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'5'.ToString());
                 }
                 
             }

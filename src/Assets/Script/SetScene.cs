@@ -21,8 +21,8 @@ public class SetScene : MonoBehaviour
     private void Awake()
     {
         Time.timeScale = 1;
-        string Allcount1 = File.ReadAllText(Application.dataPath + "\\PlayerData\\levelDataUK.txt");
-        string Allcount2 = File.ReadAllText(Application.dataPath + "\\PlayerData\\levelDataRussian.txt");
+        string Allcount1 = File.ReadAllText(Application.dataPath + "/PlayerData/levelDataUK.txt");
+        string Allcount2 = File.ReadAllText(Application.dataPath + "/PlayerData/levelDataRussian.txt");
         for (int i = 0; i < UK.transform.childCount; i++)
         {
             Debug.Log(UK.transform.GetChild(i).name[UK.transform.GetChild(i).name.Length - 1]);
