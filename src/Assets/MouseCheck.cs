@@ -301,8 +301,8 @@ public class MouseCheck : MonoBehaviour
                             0),
                         Quaternion.identity);
                     soliderScript = newSolider.GetComponent<Soldier>();
-                    soliderScript.MaxHp += soliderScript.MaxHp * boostHpPercent * 0.01f;
                     soliderScript.Hp += soliderScript.MaxHp * boostHpPercent * 0.01f;
+                    soliderScript.MaxHp += soliderScript.MaxHp * boostHpPercent * 0.01f;
                     soliderScript.damage +=soliderScript .damage * boostDamagePercent * 0.01f;
                     soliderScript.walkSpeed += soliderScript.walkSpeed * boostSpeedPercent * 0.01f;
                     Soliders[i-49].Add(newSolider);
@@ -328,8 +328,8 @@ public class MouseCheck : MonoBehaviour
                     0),
                 Quaternion.identity);
             soliderScript = newSolider.GetComponent<Soldier>();
-            soliderScript.MaxHp += soliderScript.MaxHp * boostHpPercent * 0.01f;
             soliderScript.Hp += soliderScript.MaxHp * boostHpPercent * 0.01f;
+            soliderScript.MaxHp += soliderScript.MaxHp * boostHpPercent * 0.01f;
             soliderScript.damage +=soliderScript .damage * boostDamagePercent * 0.01f;
             soliderScript.walkSpeed += soliderScript.walkSpeed * boostSpeedPercent * 0.01f;
             Soliders[i].Add(newSolider);
