@@ -45,7 +45,7 @@ public static class Program
                     Engine.Frame();
                     return "";
                 case "button":
-                    var button = Engine.Live().Where(g => g.name == words[1]).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null);
+                    var button = GameObject.Find(words[1])?.GetComponent<Button>();
                     if (button == null) return $"no button {words[1]}\n";
                     button.Click();
                     Engine.Frame();

@@ -62,14 +62,14 @@ public class FightTests : Play
         var enemy = Enemy(0, grenadier.transform.position.x + 4, grenadier.transform.position.y);
         Assert.True(Until(() => All<Grenade>("Grenade(Clone)").Length > 0, 1));
         Assert.Equal(3, grenadier.GrenadeNum);
-        var thrown = Time.time;
         Assert.True(Until(() => All<Grenade>("Grenade(Clone)").Length == 0, 1));
         Assert.Single(All<SpriteRenderer>("Boom(Clone)"));
         Assert.Equal(10, enemy.Hp);
         Run("wait 0.4");
         Assert.Empty(All<SpriteRenderer>("Boom(Clone)"));
-        Assert.True(Until(() => grenadier.GrenadeNum == 2, 3));
-        Assert.InRange(Time.time - thrown, 2.95f, 3.1f);
+        Assert.True(Until(() => grenadier.CodeTimeGrenadeTimer >= 2.9f, 3));
+        Assert.Equal(3, grenadier.GrenadeNum);
+        Assert.True(Until(() => grenadier.GrenadeNum == 2, 0.2f));
     }
 
     [Fact]

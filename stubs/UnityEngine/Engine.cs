@@ -21,7 +21,7 @@ namespace UnityEngine
             public bool done;
         }
 
-        public const float FixedStep = 0.02f, FrameTime = 1f / 60;
+        const float FixedStep = 0.02f, FrameTime = 1f / 60;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Call> invokes = new List<Call>();
         internal static readonly List<(GameObject obj, double time)> destroys = new List<(GameObject, double)>();
@@ -45,10 +45,9 @@ namespace UnityEngine
             foreach (var g in objects.ToArray()) Remove(g);
             invokes.Clear();
             destroys.Clear();
-            var index = scenes.FindIndex(s => s.name == name);
-            active = new SceneManagement.Scene { name = name, buildIndex = index };
+            active = new SceneManagement.Scene { name = name };
             building = true;
-            try { scenes[index].build(); }
+            try { scenes.Find(s => s.name == name).build(); }
             finally { building = false; }
             foreach (var g in objects.ToArray()) Wake(g);
         }
@@ -56,7 +55,6 @@ namespace UnityEngine
         // A scene object made outside the scene: it gets no messages and is not found, until Instantiate copies it.
         public static void Prefab(GameObject root)
         {
-            root.prefab = true;
             objects.Remove(root);
             foreach (var child in root.transform.children) Prefab(child.gameObject);
         }
@@ -134,7 +132,7 @@ namespace UnityEngine
 
         internal static void Wake(GameObject g)
         {
-            if (building || g.awake || g.prefab || g.destroyed || !g.activeInHierarchy) return;
+            if (building || g.awake || g.destroyed || !g.activeInHierarchy) return;
             g.awake = true;
             foreach (var c in g.components.ToArray()) Send(c, "Awake");
         }
@@ -214,7 +212,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime;
-        public static float time => (float)Engine.time;
     }
 
     public static class Application
@@ -260,7 +257,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     // A load takes effect at the end of the frame.

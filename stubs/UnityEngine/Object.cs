@@ -45,7 +45,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public int layer;
-        internal bool awake, prefab;
+        internal bool awake;
         internal readonly List<Component> components = new List<Component>();
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }

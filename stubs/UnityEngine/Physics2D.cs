@@ -7,14 +7,13 @@ namespace UnityEngine
 {
     public class Collider2D : Component { }
 
-    // Covers position + offset, with size times |localScale|.
+    // Covers its position, with size times |localScale|.
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        public Vector2 offset;
 
-        internal Vector2 Min => (Vector2)transform.position + offset - Half;
-        internal Vector2 Max => (Vector2)transform.position + offset + Half;
+        internal Vector2 Min => (Vector2)transform.position - Half;
+        internal Vector2 Max => (Vector2)transform.position + Half;
         Vector2 Half => new Vector2(size.x * Mathf.Abs(transform.localScale.x), size.y * Mathf.Abs(transform.localScale.y)) * 0.5f;
     }
 

@@ -24,7 +24,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public class SpriteRenderer : Component
