@@ -56,7 +56,7 @@ public static class Scenes
         var game = Make("GameManager").AddComponent<MouseCheck>();
         game.layers = new[] { TrenchLayer };
         game.Money = 50;
-        game.AddMoney = 5;
+        game.AddMoney = 10;
         game.AddMoneyWaitTime = 1;
         game.priceList = new List<int>();
         game.text = new List<string>();

@@ -40,8 +40,8 @@ public class BattleTests : Play
     {
         var game = Battle();
         Run("wait 3.5");
-        Assert.Equal(65, game.Money);
-        Assert.Contains("text MoneyText: 65$", Run("look"));
+        Assert.Equal(80, game.Money);
+        Assert.Contains("text MoneyText: 80$", Run("look"));
     }
 
     [Fact]
@@ -94,7 +94,7 @@ public class BattleTests : Play
         Assert.Equal(50, game.Money);
         Run("click 1392 540", "wait 1.1");
         Assert.DoesNotContain("PauseText", Run("look"));
-        Assert.Equal(55, game.Money);
+        Assert.Equal(60, game.Money);
         Assert.StartsWith("scene Battles\n", Run("press Escape", "press Escape", "look"));
     }
 
