@@ -224,7 +224,7 @@ namespace UnityEngine
     public static class Debug
     {
         static StreamWriter log;
-        static string logPath;
+        static string logFor;
 
         public static void Log(object message) => Write(message);
         public static void LogError(object message) => Write(message);
@@ -232,12 +232,11 @@ namespace UnityEngine
 
         static void Write(object message)
         {
-            var path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(Application.dataPath).TrimEnd('/')), "Player.log");
-            if (path != logPath)
+            if (Application.dataPath != logFor)
             {
                 log?.Dispose();
-                log = new StreamWriter(path) { AutoFlush = true };
-                logPath = path;
+                logFor = Application.dataPath;
+                log = new StreamWriter(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(logFor).TrimEnd('/')), "Player.log")) { AutoFlush = true };
             }
             log.WriteLine(message);
         }
