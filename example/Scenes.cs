@@ -151,7 +151,7 @@ public static class Scenes
         soldier.damage = Damages[kind];
         soldier.walkSpeed = Speeds[kind];
         soldier.coolDown = CoolDowns[kind];
-        soldier.Boxsize = new Vector2(6, 11);
+        soldier.Boxsize = new Vector2(4.5f, 11);
         soldier.mask = 1 << StopLineLayer;
         soldier.EnemyMask = 1 << (enemy ? PlayerLayer : EnemyLayer);
         if (soldier is Stormtrooper grenadier)
