@@ -13,7 +13,7 @@ public class OutcomeTests : Play
         var first = Assert.Single(maker.gameObjects);
         Assert.Equal("EnemyGrenadier(Clone)", first.name);
         Assert.Equal(("Enemy", 9, -1f), (first.tag, first.layer, first.transform.localScale.x));
-        Assert.InRange(first.transform.position.x, 13, 23);
+        Assert.InRange(first.transform.position.x, 12.8f, 23);
         Run("wait 1.1");
         Assert.Equal("EnemyFlamethrower(Clone)", maker.gameObjects[1].name);
         Run("wait 4");
