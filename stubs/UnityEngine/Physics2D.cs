@@ -58,7 +58,8 @@ namespace UnityEngine
             foreach (var c in Colliders(layerMask))
             {
                 float enter = 0, exit = distance;
-                if (Slab(origin.x, d.x, c.Min.x, c.Max.x, ref enter, ref exit) && Slab(origin.y, d.y, c.Min.y, c.Max.y, ref enter, ref exit) && enter < nearest)
+                Vector2 cmin = c.Min, cmax = c.Max;
+                if (Slab(origin.x, d.x, cmin.x, cmax.x, ref enter, ref exit) && Slab(origin.y, d.y, cmin.y, cmax.y, ref enter, ref exit) && enter < nearest)
                 {
                     nearest = enter;
                     hit.collider = c;
