@@ -87,15 +87,16 @@ public static class Scenes
 
         for (int i = 1; i <= 3; i++)
         {
-            var trench = Make("Trench" + i, x: 8 * i - 16);
+            float x = 8 * i - 16;
+            var trench = Make("Trench" + i, x: x);
             trench.layer = TrenchLayer;
             trench.tag = "Trenches";
             Box(trench, 1.5f, 11);
-            var line = Make("StopLine", trench.transform, 8 * i - 16);
+            var line = Make("StopLine", trench.transform, x);
             line.layer = StopLineLayer;
             line.tag = "StopLine";
             Box(line, 0.4f, 11);
-            Make("Highlight", trench.transform, 8 * i - 16, active: false).AddComponent<SpriteRenderer>().sprite = Art("Highlight");
+            Make("Highlight", trench.transform, x, active: false).AddComponent<SpriteRenderer>().sprite = Art("Highlight");
         }
         Make("CheckWin", x: 26).AddComponent<CheckWin>().Player = 1 << PlayerLayer;
         var lost = Make("CheckLost", x: -20);
