@@ -96,6 +96,54 @@ public class FightTests : Play
     }
 
     [Fact]
+    public void FlamethrowersLookPastTheirOwnSideInReachForTheEnemy()
+    {
+        Write("PlayerData/Data.txt", "012");
+        Battle();
+        Run("press Alpha3");
+        var flamethrower = (RussianSolider4)All<Soldier>("Flamethrower(Clone)")[0];
+        flamethrower.EnemyMask = (1 << 8) | (1 << 9);
+        var enemy = Enemy(0, -12, flamethrower.transform.position.y);
+        Assert.True(Until(() => flamethrower.Attack, 2));
+        Assert.Same(enemy.gameObject, flamethrower.shotEnemy);
+    }
+
+    [Fact]
+    public void FlamesAndRiflemenHitNoSoldierThatHasLeftTheirReach()
+    {
+        Battle();
+        Run("press Alpha1", "press Alpha1");
+        var riflemen = All<Soldier>("Rifleman(Clone)");
+        foreach (var soldier in riflemen)
+        {
+            soldier.walkSpeed = 0;
+            soldier.transform.position = new Vector3(-16, 0, 0);
+        }
+        var flame = Object.Instantiate(maker.EnemyList[2].GetComponent<RussianSolider4>().Fire, new Vector3(-16, 0, 0), Quaternion.identity);
+        flame.GetComponent<Fire>().FireSpeed = 0;
+        Run("wait 0.1");
+        riflemen[1].transform.position = new Vector3(-16, 4, 0);
+        var hp = riflemen[1].Hp;
+        Run("wait 0.1");
+        Assert.True(riflemen[0].Hp < hp);
+        Assert.Equal(hp, riflemen[1].Hp);
+        Object.Destroy(flame);
+
+        var rifleman = riflemen[0];
+        rifleman.walkSpeed = 3;
+        var near = Enemy(0, -12, 0);
+        var gone = Enemy(0, -12, 0);
+        Assert.True(Until(() => rifleman.numColliders == 2, 2));
+        gone.transform.position = new Vector3(5, 0, 0);
+        hp = gone.Hp;
+        Assert.True(Until(() => rifleman.numColliders == 1, 0.3f));
+        near.Hp = 0;
+        rifleman.coolDown = 0.1f;
+        Run("wait 0.5");
+        Assert.Equal(hp, gone.Hp);
+    }
+
+    [Fact]
     public void VehiclesDriveThroughTheTrenchesAndFightAsGrenadiersDo()
     {
         Write("PlayerData/Data.txt", "012345");

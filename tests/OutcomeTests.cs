@@ -32,6 +32,19 @@ public class OutcomeTests : Play
     }
 
     [Fact]
+    public void EnemiesChargeOnlyFromATrenchHoldingMoreThanGoNum()
+    {
+        Battle(waves: true);
+        maker.Timer = true;
+        maker.makeTimeLong = 100;
+        var enemies = Enumerable.Range(0, 10).Select(i => Enemy(0, i < 5 ? 10 : 2, i - 5)).ToArray();
+        maker.gameObjects.AddRange(enemies.Select(enemy => enemy.gameObject));
+        Run("wait 6");
+        Assert.All(enemies, enemy => Assert.True(enemy.Stop && !enemy.Walk));
+        Assert.Equal(new[] { "Trench3", "Trench2" }, enemies.Select(enemy => enemy.TouchTrenches.name).Distinct());
+    }
+
+    [Fact]
     public void AChargeReachingTheEastLineWinsAndUnlocksTheNextLevelAndKind()
     {
         Write("PlayerData/levelDataUK.txt", "2");

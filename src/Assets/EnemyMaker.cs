@@ -70,11 +70,10 @@ public class EnemyMaker : MonoBehaviour
     }
 
     private void moveSolider() { 
-            int num = 0;
-            GoSolider.Clear();
             foreach (var V in Trenches)
             {
-                
+                int num = 0;
+                GoSolider.Clear();
                 for(int i = 0;i<gameObjects.Count;i++) {
                     solider = gameObjects[i];
                     if (solider == null)

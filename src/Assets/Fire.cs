@@ -52,8 +52,9 @@ public class Fire : MonoBehaviour
         if (numColliders > 0)
         {
             print(666);
-            foreach (var V in colliders)
+            for (int i = 0; i < numColliders; i++)
             {
+                var V = colliders[i];
                 if(V != null)
                 V.GetComponent<Soldier>().Hp -= FireDamage;
                     

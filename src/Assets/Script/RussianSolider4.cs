@@ -41,7 +41,9 @@ public class RussianSolider4 : Soldier
         {
             //攻擊範圍內有敵人
             FireEnemy = colliders;
-            collider = colliders[0]; //找出碰撞列表的第一個
+            if (index >= numColliders)
+                index = 0;
+            collider = colliders[index]; //找出碰撞列表的第一個
             if (collider.tag != this.gameObject.tag)
             {
                 
@@ -52,12 +54,13 @@ public class RussianSolider4 : Soldier
             }
             else
             {
-                if (colliders.Length > index + 1 && colliders[index+1] != null)
+                if (numColliders > index + 1 && colliders[index+1] != null)
                 {
                     index += 1;
                 }
                 else
                 {
+                    index = 0;
                     CanAttack = false;
                     if (!Stop)
                         Invoke("changeWalkTrue", 0.2f);

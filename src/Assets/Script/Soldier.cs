@@ -226,7 +226,7 @@ public abstract class Soldier : MonoBehaviour
                 }
                 else
                 {
-                    if (colliders.Length > index + 1 && colliders[index+1] != null)
+                    if (numColliders > index + 1 && colliders[index+1] != null)
                     {
                         index += 1;
                     }
