@@ -102,7 +102,7 @@ public class FightTests : Play
         Battle();
         Run("press Alpha3");
         var flamethrower = (RussianSolider4)All<Soldier>("Flamethrower(Clone)")[0];
-        flamethrower.EnemyMask = (1 << 8) | (1 << 9);
+        flamethrower.EnemyMask = flamethrower.EnemyMask | 1 << flamethrower.gameObject.layer;
         var enemy = Enemy(0, -12, flamethrower.transform.position.y);
         Assert.True(Until(() => flamethrower.Attack, 2));
         Assert.Same(enemy.gameObject, flamethrower.shotEnemy);
