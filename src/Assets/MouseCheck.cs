@@ -229,15 +229,15 @@ public class MouseCheck : MonoBehaviour
 
                 if (pressKey == "E") {
                     print(1);
-                    for (int i = 49; i < SoliderKinds.Length + 49; i++) {
+                    for (int i = (int)KeyCode.Alpha1; i < SoliderKinds.Length + (int)KeyCode.Alpha1; i++) {
                         if (Input.GetKeyDown((KeyCode) i)) {
                             
                             AudioSource.PlayClipAtPoint(GoClip, transform.position);
                             
-                            for (int j = 0; j < Soliders[i - 49].Count; j++) {
-                                solider = Soliders[i-49][j];
+                            for (int j = 0; j < Soliders[i - (int)KeyCode.Alpha1].Count; j++) {
+                                solider = Soliders[i-(int)KeyCode.Alpha1][j];
                                 if (solider == null) {
-                                    Soliders[i-49].Remove(solider);
+                                    Soliders[i-(int)KeyCode.Alpha1].Remove(solider);
                                 }
                                 else {
                                     soliderScript = solider.GetComponent<Soldier>();
@@ -259,12 +259,12 @@ public class MouseCheck : MonoBehaviour
 
                 if (pressKey == "Q") {
                     print(2);
-                    for (int i = 49; i < SoliderKinds.Length + 49; i++) {
+                    for (int i = (int)KeyCode.Alpha1; i < SoliderKinds.Length + (int)KeyCode.Alpha1; i++) {
                         if (Input.GetKeyDown((KeyCode) i)) {
-                            for (int j = 0; j < Soliders[i - 49].Count; j++) {
-                                solider = Soliders[i-49][j];
+                            for (int j = 0; j < Soliders[i - (int)KeyCode.Alpha1].Count; j++) {
+                                solider = Soliders[i-(int)KeyCode.Alpha1][j];
                                 if (solider == null) {
-                                    Soliders[i-49].Remove(solider);
+                                    Soliders[i-(int)KeyCode.Alpha1].Remove(solider);
                                 }
                                 else {
                                     soliderScript = solider.GetComponent<Soldier>();
@@ -290,12 +290,12 @@ public class MouseCheck : MonoBehaviour
     void addSolider() {
         if (choseObject == null) {
             Tips.text = "Press the numbers corresponding to the soldier types to spend money and produce troops.";
-            for (int i = 49;i < SoliderKinds.Length + 49;i++) {
+            for (int i = (int)KeyCode.Alpha1;i < SoliderKinds.Length + (int)KeyCode.Alpha1;i++) {
                 print(i);
-                if (Input.GetKeyDown((KeyCode)i) && Money - priceList[i-49]>= 0) {
+                if (Input.GetKeyDown((KeyCode)i) && Money - priceList[i-(int)KeyCode.Alpha1]>= 0) {
                     Debug.Log(13);
                     var newSolider = Instantiate(
-                        SoliderKinds[i-49],
+                        SoliderKinds[i-(int)KeyCode.Alpha1],
                         new Vector3(makePoint.position.x,
                             Random.Range(5f, -5f),
                             0),
@@ -305,8 +305,8 @@ public class MouseCheck : MonoBehaviour
                     soliderScript.MaxHp += soliderScript.MaxHp * boostHpPercent * 0.01f;
                     soliderScript.damage +=soliderScript .damage * boostDamagePercent * 0.01f;
                     soliderScript.walkSpeed += soliderScript.walkSpeed * boostSpeedPercent * 0.01f;
-                    Soliders[i-49].Add(newSolider);
-                    Money -= priceList[i-49];
+                    Soliders[i-(int)KeyCode.Alpha1].Add(newSolider);
+                    Money -= priceList[i-(int)KeyCode.Alpha1];
                     MoneyText.text = string.Format("{0}$", Money);
                     Condition.text = newSolider.name;
                     AudioSource.PlayClipAtPoint(buyClip, transform.position);
