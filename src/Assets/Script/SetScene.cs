@@ -21,15 +21,15 @@ public class SetScene : MonoBehaviour
     private void Awake()
     {
         Time.timeScale = 1;
-        string Allcount1 = File.ReadAllText(Application.dataPath + "/PlayerData/levelDataUK.txt");
-        string Allcount2 = File.ReadAllText(Application.dataPath + "/PlayerData/levelDataRussian.txt");
+        string AllcountUK = File.ReadAllText(Application.dataPath + "/PlayerData/levelDataUK.txt");
+        string AllcountRussian = File.ReadAllText(Application.dataPath + "/PlayerData/levelDataRussian.txt");
         for (int i = 0; i < UK.transform.childCount; i++)
         {
             Debug.Log(UK.transform.GetChild(i).name[UK.transform.GetChild(i).name.Length - 1]);
-            Debug.Log(int.Parse(Allcount1));
+            Debug.Log(int.Parse(AllcountUK));
             Debug.Log(UK.transform.GetChild(i).gameObject);
             if (int.Parse(UK.transform.GetChild(i).name[UK.transform.GetChild(i).name.Length - 1].ToString()) <=
-                int.Parse(Allcount1))
+                int.Parse(AllcountUK))
             {
                 UK.transform.GetChild(i).gameObject.SetActive(true);
             }
@@ -38,13 +38,13 @@ public class SetScene : MonoBehaviour
         for (int i = 0; i < Russian.transform.childCount; i++)
         {
             if (int.Parse(Russian.transform.GetChild(i).name[Russian.transform.GetChild(i).name.Length - 1].ToString()) <=
-                int.Parse(Allcount2))
+                int.Parse(AllcountRussian))
             {
                 Russian.transform.GetChild(i).gameObject.SetActive(true);
             }
         }
 
-        if (int.Parse(Allcount1) > 5 && int.Parse(Allcount2) > 5)
+        if (int.Parse(AllcountUK) > 5 && int.Parse(AllcountRussian) > 5)
         {
             Final.SetActive(true);
         }
