@@ -41,7 +41,7 @@ public class CheckWin : MonoBehaviour
             if (int.Parse(levelnow) == 2)
             {
                 if (playerData.Length <= 2) {
-                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'2'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'2');
 
                 }
                 
@@ -49,17 +49,17 @@ public class CheckWin : MonoBehaviour
             else if (int.Parse(levelnow) == 3)
             {
                 if (playerData.Length <= 3) {
-                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'3'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'3');
                 }
                 else if (playerData.Length <= 4)
                 {
-                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'4'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'4');
                 }
             }
             else if (int.Parse(levelnow) == 4)
             {
                 if (playerData.Length <= 5) {
-                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'5'.ToString());
+                    File.WriteAllText(Application.dataPath + "/PlayerData/Data.txt",playerData +'5');
                 }
                 
             }

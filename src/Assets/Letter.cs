@@ -50,9 +50,9 @@ public class Letter : MonoBehaviour
                 {
                     string[] country = line.Split('-');
                     
-                    Texture2D flag1Tex = flags[Array.IndexOf(countryName,country[1].Split(' ')[0].ToString())];
+                    Texture2D flag1Tex = flags[Array.IndexOf(countryName,country[1].Split(' ')[0])];
                     flag1.sprite = Sprite.Create(flag1Tex, new Rect(0, 0, flag1Tex.width, flag1Tex.height), Vector2.one * 0.5f);
-                    Texture2D flag2Tex = flags[Array.IndexOf(countryName,country[1].Split(' ')[1].ToString())];
+                    Texture2D flag2Tex = flags[Array.IndexOf(countryName,country[1].Split(' ')[1])];
                     flag2.sprite = Sprite.Create(flag2Tex, new Rect(0, 0, flag2Tex.width, flag2Tex.height), Vector2.one * 0.5f);
                     
                     break;

@@ -90,7 +90,7 @@ public class MouseCheck : MonoBehaviour
             Text pride = PrideCanvas.transform.GetChild(i).GetComponent<Text>();
             Text num = NumCanvas.transform.GetChild(i).GetComponent<Text>();
             Soliders.Add(new List<GameObject>());
-            image.sprite =  SoliderKinds[i].transform.GetChild(1).transform.GetComponent<SpriteRenderer>().sprite;
+            image.sprite =  SoliderKinds[i].transform.GetChild(1).GetComponent<SpriteRenderer>().sprite;
             image.color = new Color(255,255,255,255);
             pride.color = new Color(pride.color.r,pride.color.g,pride.color.b,255);
             priceList.Add(SoliderKinds[i].transform.GetChild(1).GetComponent<Guns>().Price);
